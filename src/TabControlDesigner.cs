@@ -131,7 +131,7 @@ namespace EvteVia
 		{
 			// Cast the control.  This is the design-time instance of the "Alririo TabControl".
 			AlririoTabControl designInstance = (AlririoTabControl)Control;
-			ControlCollection oldValue
+			Control.ControlCollection oldValue
 				= designInstance.Controls;
 			// With no selected page there is nothing to remove, so the command does nothing and
 			// raises no change events.
@@ -176,7 +176,7 @@ namespace EvteVia
 				if (designInstance.TestTab(point1) != -1)
 					return true;
 
-				if (designInstance.TestPrevNext(point1) != AlririoTabControl.scrollButton.None)
+				if (designInstance.TestPrevNext(point1) != AlririoTabControl.ActOnPrevNext.None)
 					return true;
 			}
 			// When the control is not the primary selection, every click goes to the designer.
