@@ -36,10 +36,10 @@ namespace EvteVia
 			set { }
 		}
 
-		double _DPIFactor = 1;
+		double _DPIFactor = 0;
 		/// <summary>
 		/// The factor is the vertical DPI over 96; for example, 120 dpi gives 1.25. The field
-		/// starts at 1, so the measurement runs only once the field holds zero.
+		/// starts at 0, so the DPI is measured on first use.
 		/// </summary>
 		private double DPIFactor
 		{
@@ -252,7 +252,7 @@ namespace EvteVia
 				if (this.tab[totalIndex].Width < this.minWidthOfTab) {
 					this.tab[totalIndex].Width = this.minWidthOfTab;
 				}
-				totalWidth += this.tab[totalIndex].Width; 
+				totalWidth = this.tab[totalIndex].Right;
 			}
 
 			// Check if all tabs can fit in one page
@@ -260,7 +260,7 @@ namespace EvteVia
 			int pageTabCounter = 0;
 			// If the tabs plus gaps fit in the control width, every tab goes on one page and the
 			// prev/next controls are cleared.
-			if (totalWidth < avaliableWidth) {
+			if (totalWidth <= avaliableWidth) {
 				this.page = new int[1];
 				this.page[0] = this.TabPages.Count;
 				this.updatePrevNext();
@@ -939,10 +939,10 @@ namespace EvteVia
 						return false;
 					}
 					break;
-				// Tab moves focus into the selected page when focus is not already inside this
-				// control.
+				// Tab moves focus into the selected page when the tab control itself has the
+				// focus.
 				case Keys.Tab:
-					if (this.ContainsFocus == false) {
+					if (this.Focused) {
 						TabPages[SelectedIndex].SetFocus();
 						return false;
 					}

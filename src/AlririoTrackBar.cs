@@ -62,9 +62,9 @@ namespace EvteVia
 
 			// draw thumb
 			Bitmap bmpThumb = m_imgListThumb.Images[m_nStatus].Image;
-			// Thumb is centred on the value's position, scaled against Maximum only, so a nonzero
-			// Minimum shifts it; Maximum of zero would divide by zero.
-			x = m_nOffset + (int)Math.Round((double)(width * Value / Maximum - bmpThumb.Width / 2));
+			// Thumb is centred on the value's position, (Value - Minimum) over (Maximum - Minimum) of
+			// the bar; Maximum equal to Minimum would divide by zero.
+			x = m_nOffset + (int)Math.Round((double)(width * (Value - Minimum) / (Maximum - Minimum) - bmpThumb.Width / 2));
 			y = (int)Math.Round((Height - bmpThumb.Height) / 2.0);
 			m_recThumb = new Rectangle(x, y, bmpThumb.Width, bmpThumb.Height);
 			e.Graphics.DrawImage(bmpThumb, m_recThumb);
@@ -76,8 +76,8 @@ namespace EvteVia
 			// A SmallChange of zero or less never advances pos, so this loop would not end.
 			for(int pos = Minimum; pos <= Maximum; pos+=SmallChange)
 			{
-				// Example: width 180, offset 10, Maximum 10, pos 5 gives x = 10 + 90 = 100.
-				x = m_nOffset + (int)Math.Round((double)(width * pos / Maximum));
+				// Example: width 180, offset 10, Minimum 0, Maximum 10, pos 5 gives x = 10 + 90 = 100.
+				x = m_nOffset + (int)Math.Round((double)(width * (pos - Minimum) / (Maximum - Minimum)));
 				e.Graphics.DrawLine(pen, x, mark, x, mark + m_bmpBar.Height);
 			}
 			pen.Dispose();
