@@ -1,6 +1,7 @@
 /*
- * Stand-in for the Windows API (user32.dll) under Mono: the five calls of EvteVia that Mono's
- * own libMonoSupportW lacks, done with Xlib and libgdiplus on the X window behind a handle.
+ * Stand-in for the Windows API (user32.dll) under Mono: the five user32 calls of EvteVia, which
+ * Mono's own libMonoSupportW lacks or leaves without effect, done with Xlib and libgdiplus on the
+ * X window behind a handle.
  * EvteVia.dll.config maps user32 and User32.dll here. On Mono a control's Handle is its client
  * X window; the parent of that window holds the frame (the non-client area).
  */
