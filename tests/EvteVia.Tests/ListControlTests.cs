@@ -51,6 +51,7 @@ namespace EvteVia.Tests
 			combo.Items.AddRange(new object[] { "One", "Two" });
 			combo.SetBounds(10, 10, 150, 24);
 			form.Controls.Add(combo);
+			Cursor.Position = new Point(1000, 700);
 			form.Show();
 			combo.SelectedIndex = 1;
 			Ui.Pump();
