@@ -32,9 +32,10 @@ namespace EvteVia.Tests
 			return new Point(form.Left + rec.X + rec.Width / 2, form.Top + rec.Y + rec.Height / 2);
 		}
 
-		static Message Send(AlririoForm form, int msg, Point screen)
+		// Delivers a non-client message to the form's WndProc, lParam holding the screen point.
+		static void Send(AlririoForm form, int msg, Point screen)
 		{
-			return Ui.Send(form, msg, IntPtr.Zero, screen.X, screen.Y);
+			Ui.Call(form, "WndProc", Message.Create(form.Handle, msg, IntPtr.Zero, (IntPtr)((screen.Y << 16) | screen.X)));
 		}
 
 		[Fact]

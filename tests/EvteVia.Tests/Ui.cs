@@ -40,14 +40,6 @@ namespace EvteVia.Tests
 			throw new MissingMethodException(target.GetType().Name, name);
 		}
 
-		/// <summary>Delivers a message to the control's WndProc, the way its window receives it.</summary>
-		public static Message Send(Control control, int msg, IntPtr wParam, int x, int y)
-		{
-			object[] args = { Message.Create(control.Handle, msg, wParam, (IntPtr)((y << 16) | (x & 0xFFFF))) };
-			Call(control, "WndProc", args);
-			return (Message)args[0];
-		}
-
 		public static void Pump()
 		{
 			for (int i = 0; i < 10; i++)
