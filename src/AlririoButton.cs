@@ -66,7 +66,8 @@ namespace EvteVia
 		{
 			// The text is measured and drawn in a fixed 11.5 pixel Arial, so the control's Font
 			// property has no effect on the text.
-			SizeF size = g.MeasureString(Text, new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel));
+			Font font = new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel);
+			SizeF size = g.MeasureString(Text, font);
 			int nX = 0, nY = 0;
 			switch(TextAlign)
 			{
@@ -89,8 +90,11 @@ namespace EvteVia
 			// The text is centred vertically whatever TextAlign says; only the horizontal part of
 			// TextAlign is used.
 			nY = (int)Math.Round((double)(this.Height - size.Height) /2);
-			if(Enabled) g.DrawString(Text, new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel), new SolidBrush(ForeColor), nX, nY);
-			else g.DrawString(Text, new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel), new SolidBrush(Color.DimGray), nX, nY);
+			SolidBrush brush = new SolidBrush(ForeColor);
+			if(Enabled) g.DrawString(Text, font, brush, nX, nY);
+			else g.DrawString(Text, font, Brushes.DimGray, nX, nY);
+			brush.Dispose();
+			font.Dispose();
 		}
 
 		/// <summary>
@@ -101,7 +105,8 @@ namespace EvteVia
 		{
 			// This matches DrawString but uses bold text, so the measured width must use the same
 			// bold font.
-			SizeF size = g.MeasureString(Text, new Font("Arial", 11.5f, FontStyle.Bold, GraphicsUnit.Pixel));
+			Font font = new Font("Arial", 11.5f, FontStyle.Bold, GraphicsUnit.Pixel);
+			SizeF size = g.MeasureString(Text, font);
 			int nX = 0, nY = 0;
 			switch(this.TextAlign)
 			{
@@ -123,8 +128,11 @@ namespace EvteVia
 			}
 
 			nY = (int)Math.Round((double)(this.Height - size.Height) /2);
-			if(Enabled) g.DrawString(Text, new Font("Arial", 11.5f, FontStyle.Bold, GraphicsUnit.Pixel), new SolidBrush(ForeColor), nX, nY);
-			else g.DrawString(Text, new Font("Arial", 11.5f, FontStyle.Bold, GraphicsUnit.Pixel), new SolidBrush(Color.DimGray), nX, nY);
+			SolidBrush brush = new SolidBrush(ForeColor);
+			if(Enabled) g.DrawString(Text, font, brush, nX, nY);
+			else g.DrawString(Text, font, Brushes.DimGray, nX, nY);
+			brush.Dispose();
+			font.Dispose();
 		}
 	}
 }

@@ -58,8 +58,8 @@ namespace EvteVia
 				// The client rectangle is passed even though the DC covers the whole window; the
 				// drawing code uses Width and Height instead.
 				OnPaint(new PaintEventArgs(g, this.ClientRectangle));
-				ReleaseDC(m.HWnd, hDC);
 				g.Dispose();
+				ReleaseDC(m.HWnd, hDC);
 			}
 		}
 
@@ -67,32 +67,44 @@ namespace EvteVia
 		{
 			DrawBorder(e.Graphics);
 			DrawDropDown(e.Graphics);
-			e.Graphics.DrawString(Text, new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel), new SolidBrush(ForeColor), m_nOffset, m_nOffset);
+			Font font = new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel);
+			using(SolidBrush brush = new SolidBrush(ForeColor))
+				e.Graphics.DrawString(Text, font, brush, m_nOffset, m_nOffset);
+			font.Dispose();
 		}
 
 		protected override void OnDrawItem(DrawItemEventArgs e)
 		{
 			base.OnDrawItem (e);
 
+			Font font = new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel);
 			if(e.Index < 0) {
-				e.Graphics.DrawString(Text, new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel), new SolidBrush(e.ForeColor), e.Bounds.Left, e.Bounds.Top);
+				using(SolidBrush brush = new SolidBrush(e.ForeColor))
+					e.Graphics.DrawString(Text, font, brush, e.Bounds.Left, e.Bounds.Top);
 			} else {
 				if(DroppedDown && SelectedIndex == e.Index) {
-					e.Graphics.FillRectangle(new SolidBrush(m_clrItemBg), e.Bounds);
-					e.Graphics.DrawString(Items[e.Index].ToString(), new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel), new SolidBrush(Color.White), e.Bounds.Left, e.Bounds.Top);
+					using(SolidBrush brush = new SolidBrush(m_clrItemBg))
+						e.Graphics.FillRectangle(brush, e.Bounds);
+					e.Graphics.DrawString(Items[e.Index].ToString(), font, Brushes.White, e.Bounds.Left, e.Bounds.Top);
 					// Only the newly highlighted item is sent for redraw, so the previously
-					// highlighted row is repainted here by hand from its saved bounds.
-					if(m_nOld != e.Index && m_nOld >= 0) {
-						e.Graphics.FillRectangle(new SolidBrush(BackColor), m_recOld);
-						e.Graphics.DrawString(Items[m_nOld].ToString(), new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel), new SolidBrush(ForeColor), m_recOld.Left, m_recOld.Top);
+					// highlighted row is repainted here by hand from its saved bounds, unless the
+					// items have since shrunk past it.
+					if(m_nOld != e.Index && m_nOld >= 0 && m_nOld < Items.Count) {
+						using(SolidBrush brush = new SolidBrush(BackColor))
+							e.Graphics.FillRectangle(brush, m_recOld);
+						using(SolidBrush brush = new SolidBrush(ForeColor))
+							e.Graphics.DrawString(Items[m_nOld].ToString(), font, brush, m_recOld.Left, m_recOld.Top);
 					}
 					m_nOld = e.Index;
 					m_recOld = e.Bounds;
 				} else {
-					e.Graphics.FillRectangle(new SolidBrush(BackColor), e.Bounds);
-					e.Graphics.DrawString(Items[e.Index].ToString(), new Font("Arial", 11.5f, FontStyle.Regular, GraphicsUnit.Pixel), new SolidBrush(ForeColor), e.Bounds.Left, e.Bounds.Top);
+					using(SolidBrush brush = new SolidBrush(BackColor))
+						e.Graphics.FillRectangle(brush, e.Bounds);
+					using(SolidBrush brush = new SolidBrush(ForeColor))
+						e.Graphics.DrawString(Items[e.Index].ToString(), font, brush, e.Bounds.Left, e.Bounds.Top);
 				}
 			}
+			font.Dispose();
 		}
 
 		protected override void OnDropDown(EventArgs e)

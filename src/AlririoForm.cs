@@ -189,6 +189,7 @@ namespace EvteVia
 			DrawCaption(g);
 			DrawTitle(g);
 
+			g.Dispose();
 			ReleaseDC(handle, hdc);
 		}
 
@@ -212,7 +213,10 @@ namespace EvteVia
 			Font nameFont = new Font("Arial",12.5f,FontStyle.Bold,GraphicsUnit.Pixel,((byte)(0)));
 			// Title text is drawn at a fixed 16,5 pixel position over the top border, independent
 			// of the bitmap sizes.
-			g.DrawString(m_strBorderTitle,nameFont,new SolidBrush(m_clrBorderTitle),16.0f,5.0f);
+			SolidBrush nameBrush = new SolidBrush(m_clrBorderTitle);
+			g.DrawString(m_strBorderTitle,nameFont,nameBrush,16.0f,5.0f);
+			nameBrush.Dispose();
+			nameFont.Dispose();
 			
 
 			//左側
@@ -287,7 +291,10 @@ namespace EvteVia
                 if (m_strTitle != null)
                 {
                     Font titleFont = new Font("Arial", 12.5f, FontStyle.Bold, GraphicsUnit.Pixel, ((byte)(0)));
-                    g.DrawString(m_strTitle, titleFont, new SolidBrush(m_clrTitle), 24.0f, (float)(m_bmpTop.Height + 15));
+                    SolidBrush titleBrush = new SolidBrush(m_clrTitle);
+                    g.DrawString(m_strTitle, titleFont, titleBrush, 24.0f, (float)(m_bmpTop.Height + 15));
+                    titleBrush.Dispose();
+                    titleFont.Dispose();
                 }
 			}
 		}

@@ -24,9 +24,10 @@ namespace EvteVia
 			pen.StartCap = System.Drawing.Drawing2D.LineCap.Round;
 			pen.EndCap = System.Drawing.Drawing2D.LineCap.Round;
 			System.Drawing.RectangleF drawRect;
-			SizeF size = e.Graphics.MeasureString(Text, new Font("Arial", 11.5f, FontStyle.Bold, GraphicsUnit.Pixel));
+			Font font = new Font("Arial", 11.5f, FontStyle.Bold, GraphicsUnit.Pixel);
+			SizeF size = e.Graphics.MeasureString(Text, font);
 			gWidth = size.Width;
-			gHeight = e.Graphics.MeasureString(Text, new Font("Arial", 11.5f, FontStyle.Bold, GraphicsUnit.Pixel)).Height;
+			gHeight = e.Graphics.MeasureString(Text, font).Height;
 			// Get the text width
 			nLen = Convert.ToInt32(gWidth);
 			// Prepare Text
@@ -44,8 +45,9 @@ namespace EvteVia
 				nCount = nX / Width + 1;
 				drawRect = new RectangleF(10, 0, nLen, gHeight * nCount);
 				 
-				e.Graphics.DrawString(Text, new Font("Arial", 11.5f, FontStyle.Bold, GraphicsUnit.Pixel), new SolidBrush(ForeColor), 
-					drawRect, StringFormat.GenericDefault);
+				using(SolidBrush brush = new SolidBrush(ForeColor))
+					e.Graphics.DrawString(Text, font, brush, 
+						drawRect, StringFormat.GenericDefault);
 			}
 			e.Graphics.DrawLine((pen), 1, 7, 1, Height);
 			e.Graphics.DrawLine((pen), 1, Height -1, Width, Height - 1);
@@ -54,6 +56,8 @@ namespace EvteVia
 			// empty text nLen is 0 and the line starts at x = 8.
 			e.Graphics.DrawLine((pen), nLen + 8, 7, Width, 7);
 			e.Graphics.DrawLine((pen), Width -1, 7, Width -1, Height);
+			pen.Dispose();
+			font.Dispose();
 		}
 	}
 }

@@ -89,6 +89,7 @@ namespace EvteVia
 						new Rectangle(0, 0, w, h),		//destination
 						i*w, 0, w,h,					//source
 						GraphicsUnit.Pixel);
+					g.Dispose();
 
 					// Existing entries only get a new picture, so their captions and font colours
 					// survive a re-cut; missing entries are appended with an empty caption.
@@ -230,7 +231,7 @@ namespace EvteVia
 		public int Add (CaptionImage item) 
 		{  
 			m_aryList.Insert(Count, item);    
-			return m_aryList.Count;
+			return m_aryList.Count - 1;
 		}
 
 		public void AddRange(CaptionImage[] items) 

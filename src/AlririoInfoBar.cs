@@ -122,6 +122,7 @@ namespace EvteVia
 				TextureBrush brush =new TextureBrush(m_bmpBgM,System.Drawing.Drawing2D.WrapMode.Tile);
 				brush.TranslateTransform(rec.X,rec.Y);
 				e.Graphics.FillRectangle(brush,rec);
+				brush.Dispose();
 			}
 			//draw right background
 			if( m_info2.WindowSize > m_bmpBgR.Width)
@@ -132,6 +133,7 @@ namespace EvteVia
 				TextureBrush brush =new TextureBrush(m_bmpBgM,System.Drawing.Drawing2D.WrapMode.Tile);
 				brush.TranslateTransform(rec.X,rec.Y);
 				e.Graphics.FillRectangle(brush,rec);
+				brush.Dispose();
 				//draw right part
 				g.DrawImage(m_bmpBgR, new Rectangle(m_info1.WindowSize + m_info2.WindowSize - m_bmpBgR.Width,0,m_bmpBgR.Width,m_bmpBgR.Height));
 			}
@@ -146,9 +148,9 @@ namespace EvteVia
 			g.DrawImage(m_info1.ImageArray.Images[m_info1.Index].Image, new Rectangle(m_info1.ImageLocation,m_info1.ImageArray.Images[m_info1.Index].Image.Size));
 			// The text rectangle uses the whole form size as its extent, so long text is clipped
 			// by the form edge rather than wrapped to a section.
-			g.DrawString(m_info1.TextArray[m_info1.Index].ToString(),this.Font,new SolidBrush(Color.White),new Rectangle(m_info1.TextLocation,Size));
+			g.DrawString(m_info1.TextArray[m_info1.Index].ToString(),this.Font,Brushes.White,new Rectangle(m_info1.TextLocation,Size));
 			g.DrawImage(m_info2.ImageArray.Images[m_info2.Index].Image, new Rectangle(m_info2.ImageLocation,m_info2.ImageArray.Images[m_info2.Index].Image.Size));
-			g.DrawString(m_info2.TextArray[m_info2.Index].ToString(),this.Font,new SolidBrush(Color.White),new Rectangle(m_info2.TextLocation,Size));
+			g.DrawString(m_info2.TextArray[m_info2.Index].ToString(),this.Font,Brushes.White,new Rectangle(m_info2.TextLocation,Size));
 		}
 
 		protected override void WndProc(ref Message m)
@@ -231,7 +233,10 @@ namespace EvteVia
 
 			// Measures with a 500 pixel layout width and counts trailing spaces so padded texts
 			// reserve their full width.
-			return g.MeasureString(t,this.Font,500,f);
+			SizeF size = g.MeasureString(t,this.Font,500,f);
+			f.Dispose();
+			g.Dispose();
+			return size;
 		}
 		protected override void OnDoubleClick(EventArgs e)
 		{

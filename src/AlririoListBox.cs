@@ -17,20 +17,23 @@ namespace EvteVia
 
 		protected override void OnDrawItem(DrawItemEventArgs e)
 		{
-			// A negative index passes this test and reaches the indexer.
-			if(Items != null && e.Index < Items.Count) {
+			// An empty list, or no item at the drawn place, comes with index -1 and draws nothing.
+			if(Items != null && e.Index >= 0 && e.Index < Items.Count) {
 				// The selected row gets the highlight fill; in every row, checked items use the
 				// normal text color and unchecked items are dimmed.
 				if(e.Index == SelectedIndex) {
-					e.Graphics.FillRectangle(new SolidBrush(m_clrItemBg), e.Bounds);
+					using(SolidBrush brush = new SolidBrush(m_clrItemBg))
+						e.Graphics.FillRectangle(brush, e.Bounds);
 					if(GetItemChecked(e.Index))
-						e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, new SolidBrush(Color.White), (RectangleF)e.Bounds);
-					else e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, new SolidBrush(Color.DimGray), (RectangleF)e.Bounds);
+						e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, Brushes.White, (RectangleF)e.Bounds);
+					else e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, Brushes.DimGray, (RectangleF)e.Bounds);
 				} else {
-					e.Graphics.FillRectangle(new SolidBrush(BackColor), e.Bounds);
+					using(SolidBrush brush = new SolidBrush(BackColor))
+						e.Graphics.FillRectangle(brush, e.Bounds);
 					if(GetItemChecked(e.Index))
-						e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, new SolidBrush(ForeColor), (RectangleF)e.Bounds);
-					else e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, new SolidBrush(Color.DimGray), (RectangleF)e.Bounds);
+						using(SolidBrush brush = new SolidBrush(ForeColor))
+							e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, brush, (RectangleF)e.Bounds);
+					else e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, Brushes.DimGray, (RectangleF)e.Bounds);
 				}
 			}
 		}

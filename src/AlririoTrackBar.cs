@@ -44,14 +44,15 @@ namespace EvteVia
 				IntPtr hDC = GetWindowDC(Handle);
 				Graphics g = Graphics.FromHdc(hDC);
 				this.OnPaint(new PaintEventArgs(g, ClientRectangle));
-				ReleaseDC(m.HWnd, hDC);
 				g.Dispose();
+				ReleaseDC(m.HWnd, hDC);
 			}
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			e.Graphics.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+			using(SolidBrush brush = new SolidBrush(BackColor))
+				e.Graphics.FillRectangle(brush, ClientRectangle);
 
 			int x = m_nOffset;
 			int y = (int)Math.Round((Height - m_bmpBar.Height) / 2.0);
@@ -182,7 +183,8 @@ namespace EvteVia
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp (e);
-			// Scroll is raised on release even when the pointer ends off the thumb.
+			// Scroll is raised on release even when the pointer ends off the thumb, and the
+			// release ends the drag either way.
 			Point p = PointToClient(MousePosition); 
 			if(m_recThumb.Contains(p))
 			{
@@ -193,6 +195,7 @@ namespace EvteVia
 			}
 			else
 			{
+				m_bScroll = false;
 				OnScroll(new EventArgs());
 			}
 		}

@@ -39,6 +39,8 @@ namespace EvteVia.Tests
 			Bitmap other = DrawItem(list, 1);
 			Assert.Equal(list.BackColor.ToArgb(), other.GetPixel(99, 1).ToArgb());
 			Assert.True(HasInk(other, Color.DimGray));
+			// An empty list draws its row with index -1.
+			DrawItem(new AlririoListBox(), -1);
 		}
 
 		[Fact]
@@ -66,6 +68,12 @@ namespace EvteVia.Tests
 			combo.DroppedDown = true;
 			Ui.AssertColour("#EFCCCC", DrawItem(combo, 1).GetPixel(99, 1));
 			Assert.Equal(combo.BackColor.ToArgb(), DrawItem(combo, 0).GetPixel(99, 1).ToArgb());
+			combo.DroppedDown = false;
+			// The row highlighted in the last drop-down is gone by the next one.
+			combo.Items.RemoveAt(1);
+			combo.SelectedIndex = 0;
+			combo.DroppedDown = true;
+			Ui.AssertColour("#EFCCCC", DrawItem(combo, 0).GetPixel(99, 1));
 			combo.DroppedDown = false;
 			form.Close();
 		}
