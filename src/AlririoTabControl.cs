@@ -175,6 +175,7 @@ namespace EvteVia
 				this.offScreenBmp = null;
 			}
 			this.Refresh();
+			base.OnSizeChanged(e);
 		} // OnSizeChanged ()
 		#endregion
 
@@ -184,7 +185,10 @@ namespace EvteVia
 			StringFormat tsf = new StringFormat();
 			tsf.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
 			// Text is measured with trailing spaces included and a layout width of 500 pixels.
-			return gg.MeasureString(t, this.Font, 500, tsf);
+			SizeF size = gg.MeasureString(t, this.Font, 500, tsf);
+			tsf.Dispose();
+			gg.Dispose();
+			return size;
 		}
 
 
@@ -662,7 +666,8 @@ namespace EvteVia
 				this.updatePrevNext();
 				// Paints immediately through a new Graphics instead of waiting for a WM_PAINT
 				// message.
-				this.OnPaint(new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+				using (Graphics g = this.CreateGraphics())
+					this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
 			}
 		} // SelectedIndex
 		#endregion
@@ -683,6 +688,11 @@ namespace EvteVia
 				{
 					components.Dispose();
 				}
+				pageIndexFont.Dispose();
+				pageIndexBrush.Dispose();
+				tabTextBrush.Dispose();
+				mainSF.Dispose();
+				if (offScreenBmp != null) offScreenBmp.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -727,6 +737,7 @@ namespace EvteVia
 				i = this.pressedIndex;
 				this.pressedIndex = -1;
 				drawTab(g, i);
+				g.Dispose();
 			}
 			if (this.prevState != PrevNextState.Disabled && prevState != PrevNextState.Normal) {
 				this.prevState = PrevNextState.Normal;
@@ -737,7 +748,8 @@ namespace EvteVia
 				hasNewState = true;
 			}
 			if (hasNewState) {
-				this.drawPrevNextControl(this.CreateGraphics());
+				using (Graphics g = this.CreateGraphics())
+					this.drawPrevNextControl(g);
 			}
 		} // cleanUpAllControl ()
 
@@ -791,6 +803,7 @@ namespace EvteVia
 				this.hoveredIndex = index;
 				this.drawTab(g, oldIndex);
 				this.drawTab(g, this.hoveredIndex);
+				g.Dispose();
 			}
 			else {
 				ActOnPrevNext i = this.TestPrevNext(p);
@@ -820,7 +833,8 @@ namespace EvteVia
 					}
 				}
 				if (hasNewState) {
-					this.drawPrevNextControl(this.CreateGraphics());
+					using (Graphics g = this.CreateGraphics())
+						this.drawPrevNextControl(g);
 				}
 			}
 		} // OnMouseMove(MouseEventArgs)
@@ -835,6 +849,7 @@ namespace EvteVia
 				this.pressedIndex = index;
 				this.drawTab(g, oldIndex);
 				this.drawTab(g, this.hoveredIndex);
+				g.Dispose();
 			}
 			else {
 				ActOnPrevNext i = this.TestPrevNext(p);
@@ -864,7 +879,8 @@ namespace EvteVia
 					}
 				}
 				if (hasNewState) {
-					this.drawPrevNextControl(this.CreateGraphics());
+					using (Graphics g = this.CreateGraphics())
+						this.drawPrevNextControl(g);
 				}
 			}
 		} // OnMouseDown(MouseEventArgs)
@@ -893,6 +909,7 @@ namespace EvteVia
 					int index = this.hoveredIndex;
 					this.hoveredIndex = -1;
 					drawTab(g, index);
+					g.Dispose();
 				}
 				Focus();
 			}
@@ -955,12 +972,14 @@ namespace EvteVia
 		{
 			Graphics g = CreateGraphics();
 			drawTab(g, SelectedIndex);
+			g.Dispose();
 		} // OnGotFocus(EventArgs)
 
 		protected override void OnLostFocus(EventArgs e)
 		{
 			Graphics g = CreateGraphics();
 			drawTab(g, SelectedIndex);
+			g.Dispose();
 		} // OnLostFocus(EventArgs)
 
 		protected override void InitLayout()

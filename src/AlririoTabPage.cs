@@ -63,7 +63,8 @@ namespace EvteVia
 			// the bottom strip.
 			rect = new Rectangle(Resources.TabPage.Border.Width, 0, 
 				Width - Resources.TabPage.Border.Width * 2, Height - Resources.TabPage.Border.Height);
-			offScreenDC.FillRectangle(new SolidBrush(BackColor), rect);
+			using(SolidBrush brush = new SolidBrush(BackColor))
+				offScreenDC.FillRectangle(brush, rect);
 			
 			// The same tiled Border image forms the left, right and bottom edges. Each brush is
 			// translated to its rectangle so the tiling starts at that edge.
@@ -72,11 +73,13 @@ namespace EvteVia
 			tb = new TextureBrush(img, System.Drawing.Drawing2D.WrapMode.Tile);
 			tb.TranslateTransform(rect.X, rect.Y);
 			offScreenDC.FillRectangle(tb, rect);
+			tb.Dispose();
 
 			rect = new Rectangle(Width - img.Width, 0, img.Width, Height);
 			tb = new TextureBrush(img, System.Drawing.Drawing2D.WrapMode.Tile);
 			tb.TranslateTransform(rect.X, rect.Y);
 			offScreenDC.FillRectangle(tb, rect);
+			tb.Dispose();
 
 			rect = new Rectangle(img.Width, Height - img.Height, Width - img.Width * 2, img.Height);
 			tb = new TextureBrush(img, System.Drawing.Drawing2D.WrapMode.Tile);
@@ -120,6 +123,7 @@ namespace EvteVia
 				offScreenBmp.Dispose();
 				offScreenBmp = null;
 			}
+			base.OnSizeChanged(e);
 		}
 
 		protected override void Dispose( bool disposing )
@@ -128,6 +132,9 @@ namespace EvteVia
 			{
 				if(components != null) {
 					components.Dispose();
+				}
+				if(offScreenBmp != null) {
+					offScreenBmp.Dispose();
 				}
 			}
 			base.Dispose( disposing );

@@ -141,13 +141,14 @@ namespace EvteVia
 			AlririoTabPage removePage
 				= designInstance.TabPages[designInstance.SelectedIndex];
 
+			// Indicate the AlririoTabControl.TabPages property will change. 
+			RaiseComponentChanging(TypeDescriptor.GetProperties(designInstance)["TabPages"]);
+
 			// Remove the instance from the TabControl.Controls collection.
 			designInstance.Controls.Remove(removePage);
 
-			// Indicate the AlririoTabControl.TabPages property will change. 
-			RaiseComponentChanging(TypeDescriptor.GetProperties(designInstance)["TabPages"]);
-			// The page is removed from Controls before the change is announced, and it is
-			// destroyed after the announcement.
+			// The change is announced before the page is removed from Controls, and the page is
+			// destroyed after that.
 			DesignerHost.DestroyComponent(removePage);
 			// Indicate the TabControl.Pages property has changed. 
 			RaiseComponentChanged(TypeDescriptor.GetProperties(designInstance)["TabPages"],
@@ -226,7 +227,8 @@ namespace EvteVia
 
 		protected override void OnPaint(PaintEventArgs e)
 		{			
-			e.Graphics.FillRectangle(new SolidBrush(this.BackColor), this.ClientRectangle);
+			using(SolidBrush brush = new SolidBrush(this.BackColor))
+				e.Graphics.FillRectangle(brush, this.ClientRectangle);
 
 			if(CheckImage != null) {               
 				// The image is centred vertically; for example, a height of 20 and an image of 13
@@ -295,7 +297,8 @@ namespace EvteVia
 			}
 			nY = (int)Math.Round((double)(this.Height - size.Height) /2);
 
-			g.DrawString(Text, Font, new SolidBrush(ForeColor), nX, nY);
+			using(SolidBrush brush = new SolidBrush(ForeColor))
+				g.DrawString(Text, Font, brush, nX, nY);
 		}
 	}
 	#endregion

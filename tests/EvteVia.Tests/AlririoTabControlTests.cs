@@ -156,6 +156,13 @@ namespace EvteVia.Tests
 			Ui.AssertColour("#5D8AA8", bmp.GetPixel(1, 50));
 			Ui.AssertColour("#5D8AA8", bmp.GetPixel(200, page.Height - 1));
 			Ui.AssertColour("#FFFFFF", bmp.GetPixel(200, 50));
+
+			// A resize reaches the events of the control and of its page.
+			int resized = 0;
+			tabs.Resize += delegate { resized++; };
+			page.Resize += delegate { resized++; };
+			tabs.Width = 300;
+			Assert.Equal(2, resized);
 		}
 	}
 }

@@ -35,7 +35,15 @@ namespace EvteVia.Tests
 			Invoke(host, tabs, "Add Tab");
 			Assert.Equal(2, tabs.TabPages.Count);
 			Assert.True(host.GetDesigner(tabs).Verbs[1].Enabled);
+			// Undo keeps what the pages were when the change was announced.
+			int pagesWhenChanging = -1;
+			((IComponentChangeService)surface.GetService(typeof(IComponentChangeService))).ComponentChanging += delegate(object sender, ComponentChangingEventArgs e)
+			{
+				if (e.Component == tabs && e.Member != null && e.Member.Name == "TabPages")
+					pagesWhenChanging = tabs.TabPages.Count;
+			};
 			Invoke(host, tabs, "Remove Tab");
+			Assert.Equal(2, pagesWhenChanging);
 			Invoke(host, tabs, "Remove Tab");
 			Assert.Equal(0, tabs.TabPages.Count);
 			Assert.False(host.GetDesigner(tabs).Verbs[1].Enabled);
