@@ -221,11 +221,11 @@ namespace EvteVia
 
 			//左側
 			g.DrawImage(m_bmpLeft, new Rectangle(0, m_bmpTop.Height, m_bmpLeft.Width, Height - m_bmpTop.Height - m_bmpBottom.Height),
-				0, 0, (int)m_bmpLeft.Width, 1, GraphicsUnit.Pixel);
+				0, 0, m_bmpLeft.Width, 1, GraphicsUnit.Pixel);
 
 			//右側
 			g.DrawImage(m_bmpRight, new Rectangle(Width - m_bmpRight.Width, m_bmpTop.Height, m_bmpRight.Width, Height - m_bmpTop.Height - m_bmpBottom.Height),
-				0,0, (int)m_bmpRight.Width, 1, GraphicsUnit.Pixel);
+				0,0, m_bmpRight.Width, 1, GraphicsUnit.Pixel);
 
 			//左下
 			g.DrawImage(m_bmpLB, new Rectangle(0, Height - m_bmpLB.Height, m_bmpLB.Width, m_bmpLB.Height));
@@ -292,7 +292,7 @@ namespace EvteVia
                 {
                     Font titleFont = new Font("Arial", 12.5f, FontStyle.Bold, GraphicsUnit.Pixel, ((byte)(0)));
                     SolidBrush titleBrush = new SolidBrush(m_clrTitle);
-                    g.DrawString(m_strTitle, titleFont, titleBrush, 24.0f, (float)(m_bmpTop.Height + 15));
+                    g.DrawString(m_strTitle, titleFont, titleBrush, 24.0f, m_bmpTop.Height + 15);
                     titleBrush.Dispose();
                     titleFont.Dispose();
                 }

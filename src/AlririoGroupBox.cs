@@ -49,13 +49,13 @@ namespace EvteVia
 					e.Graphics.DrawString(Text, font, brush, 
 						drawRect, StringFormat.GenericDefault);
 			}
-			e.Graphics.DrawLine((pen), 1, 7, 1, Height);
-			e.Graphics.DrawLine((pen), 1, Height -1, Width, Height - 1);
-			e.Graphics.DrawLine((pen), 1, 7, 8, 7);
+			e.Graphics.DrawLine(pen, 1, 7, 1, Height);
+			e.Graphics.DrawLine(pen, 1, Height -1, Width, Height - 1);
+			e.Graphics.DrawLine(pen, 1, 7, 8, 7);
 			// The top border resumes just after the caption, leaving a gap for the text; with
 			// empty text nLen is 0 and the line starts at x = 8.
-			e.Graphics.DrawLine((pen), nLen + 8, 7, Width, 7);
-			e.Graphics.DrawLine((pen), Width -1, 7, Width -1, Height);
+			e.Graphics.DrawLine(pen, nLen + 8, 7, Width, 7);
+			e.Graphics.DrawLine(pen, Width -1, 7, Width -1, Height);
 			pen.Dispose();
 			font.Dispose();
 		}

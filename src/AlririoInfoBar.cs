@@ -74,21 +74,21 @@ namespace EvteVia
 
 			//audio content
 			m_info1.Owner = this;
-			m_info1.ImageArray =(AlririoImageList)new AlririoImageList((Bitmap)manager.GetObject("AudioDeviceImgList"), 3);
-			m_info1.TextArray.Add((string)"Built-in Audio Device");
-			m_info1.TextArray.Add((string)"Bluetooth Device");
-			m_info1.TextArray.Add((string)"USB Audio Device");
+			m_info1.ImageArray = new AlririoImageList((Bitmap)manager.GetObject("AudioDeviceImgList"), 3);
+			m_info1.TextArray.Add("Built-in Audio Device");
+			m_info1.TextArray.Add("Bluetooth Device");
+			m_info1.TextArray.Add("USB Audio Device");
 			//IM content
 			m_info2.Owner = this;
-			m_info2.ImageArray =(AlririoImageList) new AlririoImageList((Bitmap)manager.GetObject("IMStatusImgList"), 6);
+			m_info2.ImageArray = new AlririoImageList((Bitmap)manager.GetObject("IMStatusImgList"), 6);
 			// Six texts match the six images in this list; Index must stay below both counts or it
 			// falls back to 0.
-			m_info2.TextArray.Add((string)"IM service is not ready");
-			m_info2.TextArray.Add((string)"Waiting");
-			m_info2.TextArray.Add((string)"Has incoming call");
-			m_info2.TextArray.Add((string)"Has call in progress");
-			m_info2.TextArray.Add((string)"Has incoming call");
-			m_info2.TextArray.Add((string)"Has call in progress");
+			m_info2.TextArray.Add("IM service is not ready");
+			m_info2.TextArray.Add("Waiting");
+			m_info2.TextArray.Add("Has incoming call");
+			m_info2.TextArray.Add("Has call in progress");
+			m_info2.TextArray.Add("Has incoming call");
+			m_info2.TextArray.Add("Has call in progress");
 
 			InfoWindows[0] = m_info1;
 			InfoWindows[1] = m_info2;
@@ -284,7 +284,7 @@ namespace EvteVia
 			MaximumSize = Size;
 			MinimumSize = Size;
 
-			m_ptClose.X = (int)m_info2.TextLocation.X + (int)Math.Ceiling(max2) + 4;
+			m_ptClose.X = m_info2.TextLocation.X + (int)Math.Ceiling(max2) + 4;
 			pnlClose.Location = m_ptClose;
 		}
 	}

@@ -25,15 +25,15 @@ namespace EvteVia
 					using(SolidBrush brush = new SolidBrush(m_clrItemBg))
 						e.Graphics.FillRectangle(brush, e.Bounds);
 					if(GetItemChecked(e.Index))
-						e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, Brushes.White, (RectangleF)e.Bounds);
-					else e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, Brushes.DimGray, (RectangleF)e.Bounds);
+						e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, Brushes.White, e.Bounds);
+					else e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, Brushes.DimGray, e.Bounds);
 				} else {
 					using(SolidBrush brush = new SolidBrush(BackColor))
 						e.Graphics.FillRectangle(brush, e.Bounds);
 					if(GetItemChecked(e.Index))
 						using(SolidBrush brush = new SolidBrush(ForeColor))
-							e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, brush, (RectangleF)e.Bounds);
-					else e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, Brushes.DimGray, (RectangleF)e.Bounds);
+							e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, brush, e.Bounds);
+					else e.Graphics.DrawString(Items[e.Index].ToString(), this.Font, Brushes.DimGray, e.Bounds);
 				}
 			}
 		}

@@ -567,7 +567,7 @@ namespace EvteVia
 			g.DrawImage(R, rect.Left + rect.Width - R.Width, rect.Top, R.Width, R.Height);
 
 			SizeF strSize = this.measureString(this.TabPages[index].TabName);
-			tabStringRect.Width = (int)Math.Round((double)strSize.Width);
+			tabStringRect.Width = (int)Math.Round(strSize.Width);
 			// The text box is limited to the tab width minus the padding on both sides, then
 			// centred. For example, a tab 120 wide with text 150 wide gives width 96 and X = Left
 			// + 12.
