@@ -345,8 +345,7 @@ namespace EvteVia
 				this.SelectedIndex = 0;
 			}
 			else {
-				int tmpIndex = this.SelectedIndex;
-				this.SelectedIndex = tmpIndex;
+				this.SelectedIndex = this.SelectedIndex;
 			}
 			this.updatePrevNext();
 		} // updateTab();
