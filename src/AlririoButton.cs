@@ -30,27 +30,27 @@ namespace EvteVia
 		protected override void OnMouseEnter(EventArgs e)
 		{
 			base.OnMouseEnter (e);
-			ChangeImage(1);
+			ChangeImage((int)Status.Hover);
 		}
 		protected override void OnMouseLeave(EventArgs e)
 		{
 			base.OnMouseLeave (e);					
-			ChangeImage(0);
+			ChangeImage((int)Status.Normal);
 		}
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown (e);
-			ChangeImage(2);
+			ChangeImage((int)Status.Press);
 		}
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp (e);			
-			ChangeImage(1);
+			ChangeImage((int)Status.Hover);
 		}
 		protected override void OnEnabledChanged(EventArgs e)
 		{
 			base.OnEnabledChanged (e);			
-			ChangeImage(this.Enabled == true ? 0 : 3);
+			ChangeImage(this.Enabled == true ? (int)Status.Normal : (int)Status.Disable);
 		}
 
 		/// <summary>

@@ -115,31 +115,31 @@ namespace EvteVia
 		protected override void OnMouseEnter(EventArgs e)
 		{
 			base.OnMouseEnter (e);
-			m_nStatus = 1;
+			m_nStatus = (int)Status.Hover;
 			Invalidate();
 		}
 		protected override void OnMouseLeave(EventArgs e)
 		{
 			base.OnMouseLeave (e);					
-			m_nStatus = 0;
+			m_nStatus = (int)Status.Normal;
 			Invalidate();
 		}
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown (e);
-			m_nStatus = 2;
+			m_nStatus = (int)Status.Press;
 			Invalidate();
 		}
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp (e);			
-			m_nStatus = 1;
+			m_nStatus = (int)Status.Hover;
 			Invalidate();
 		}
 		protected override void OnEnabledChanged(EventArgs e)
 		{
 			base.OnEnabledChanged (e);			
-			m_nStatus = this.Enabled == true ? 0 : 3;
+			m_nStatus = this.Enabled == true ? (int)Status.Normal : (int)Status.Disable;
 			Invalidate();
 		}
 
@@ -149,7 +149,7 @@ namespace EvteVia
 			// normal state.
 			if(m_bDropped == true && DroppedDown == false) {
 				m_bDropped = false;
-				m_nStatus = 0;
+				m_nStatus = (int)Status.Normal;
 			}
 			// m_nStatus from 0 to 3 selects among the 4 images of each strip: normal, hover,
 			// pressed, disabled.

@@ -3,7 +3,8 @@ using System;
 namespace EvteVia
 {
 	/// <summary>
-	/// Values double as image indexes in the four-state caption image lists.
+	/// Values double as image indexes in the four-state image lists of the caption buttons and
+	/// controls.
 	/// </summary>
 	internal enum Status
 	{

@@ -20,7 +20,7 @@ namespace EvteVia
 				m_aryBackground.Add(mgr.GetObject("PushButtonH"));
 				m_aryBackground.Add(mgr.GetObject("PushButtonP"));
 				m_aryBackground.Add(mgr.GetObject("PushButtonD"));
-				BackgroundImage = (Bitmap)m_aryBackground[0];
+				BackgroundImage = (Bitmap)m_aryBackground[(int)Status.Normal];
 			}
 			catch
 			{}

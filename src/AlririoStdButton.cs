@@ -19,7 +19,7 @@ namespace EvteVia
 				m_aryBackground.Add(mgr.GetObject("StdButtonH"));
 				m_aryBackground.Add(mgr.GetObject("StdButtonP"));
 				m_aryBackground.Add(mgr.GetObject("StdButtonD"));
-				BackgroundImage = (Bitmap)m_aryBackground[0];
+				BackgroundImage = (Bitmap)m_aryBackground[(int)Status.Normal];
 			}
 			catch
 			{}

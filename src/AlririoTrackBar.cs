@@ -31,7 +31,7 @@ namespace EvteVia
 				this.m_imgListThumb = new AlririoImageList((Bitmap)rmAsm.GetObject("TrackThumb"), 5);
 			}
 			catch {}
-			m_nStatus = Enabled ? 0 : 3;
+			m_nStatus = Enabled ? (int)Status.Normal : (int)Status.Disable;
 		}
 
 		protected override void WndProc(ref Message m)
@@ -95,7 +95,7 @@ namespace EvteVia
 			base.OnKeyDown(e);
 			if(e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
 			{
-				m_nStatus = 2;
+				m_nStatus = (int)Status.Press;
 				OnScroll(new EventArgs());
 				Invalidate();
 			}
@@ -106,7 +106,7 @@ namespace EvteVia
 			base.OnKeyUp(e);
 			if(e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
 			{
-				m_nStatus = 0;
+				m_nStatus = (int)Status.Normal;
 				OnScroll(new EventArgs());
 				Invalidate();
 			}
@@ -120,9 +120,9 @@ namespace EvteVia
 				Point p = PointToClient(MousePosition); 
 				if(m_recThumb.Contains(p))
 				{
-					if(m_nStatus != 1)
+					if(m_nStatus != (int)Status.Hover)
 					{
-						m_nStatus = 1;
+						m_nStatus = (int)Status.Hover;
 						this.Invalidate();
 					}
 				}
@@ -134,7 +134,7 @@ namespace EvteVia
 			base.OnMouseLeave(e);
 			// Leaving the control ends a drag, so the thumb never stays pressed.
 			m_bScroll = false;
-			m_nStatus = 0;
+			m_nStatus = (int)Status.Normal;
 			this.Invalidate();
 		}
 
@@ -147,17 +147,17 @@ namespace EvteVia
 				Point p = PointToClient(MousePosition); 
 				if(m_recThumb.Contains(p))
 				{
-					if(m_nStatus != 1)
+					if(m_nStatus != (int)Status.Hover)
 					{
-						m_nStatus = 1;
+						m_nStatus = (int)Status.Hover;
 						this.Invalidate();
 					}
 				}
 				else
 				{
-					if(m_nStatus != 0)
+					if(m_nStatus != (int)Status.Normal)
 					{
-						m_nStatus = 0;
+						m_nStatus = (int)Status.Normal;
 						this.Invalidate();
 					}
 				}
@@ -175,7 +175,7 @@ namespace EvteVia
 			if(m_recThumb.Contains(p))
 			{
 				m_bScroll = true;
-				m_nStatus = 2;
+				m_nStatus = (int)Status.Press;
 				this.Invalidate();
 			}
 		}
@@ -189,7 +189,7 @@ namespace EvteVia
 			if(m_recThumb.Contains(p))
 			{
 				m_bScroll = false;
-				m_nStatus = 1;
+				m_nStatus = (int)Status.Hover;
 				OnScroll(new EventArgs());
 				this.Invalidate();
 			}
@@ -203,7 +203,7 @@ namespace EvteVia
 		protected override void OnEnabledChanged(EventArgs e)
 		{
 			base.OnEnabledChanged (e);
-			m_nStatus = Enabled ? 0 : 3;
+			m_nStatus = Enabled ? (int)Status.Normal : (int)Status.Disable;
 			this.Invalidate();
 		}
 	}

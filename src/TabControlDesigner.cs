@@ -205,7 +205,7 @@ namespace EvteVia
 				// The strip is split into 8 images: 0 to 3 are normal, hover, pressed and disabled
 				// for an unchecked box, and 4 to 7 are the same states for a checked box.
 				m_imgList = new AlririoImageList((Bitmap)mgr.GetObject("CheckBox"), 8);
-				ChangeImage(0);
+				ChangeImage((int)Status.Normal);
 			}
 			catch
 			{}
@@ -242,27 +242,27 @@ namespace EvteVia
 		protected override void OnMouseEnter(EventArgs e)
 		{
 			base.OnMouseEnter (e);
-			ChangeImage(1);
+			ChangeImage((int)Status.Hover);
 		}
 		protected override void OnMouseLeave(EventArgs e)
 		{
 			base.OnMouseLeave (e);					
-			ChangeImage(0);
+			ChangeImage((int)Status.Normal);
 		}
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown (e);
-			ChangeImage(2);
+			ChangeImage((int)Status.Press);
 		}
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp (e);			
-			ChangeImage(1);
+			ChangeImage((int)Status.Hover);
 		}
 		protected override void OnEnabledChanged(EventArgs e)
 		{
 			base.OnEnabledChanged (e);			
-			ChangeImage(this.Enabled == true ? 0 : 3);
+			ChangeImage(this.Enabled == true ? (int)Status.Normal : (int)Status.Disable);
 		}
 
 		private void ChangeImage(int status)
