@@ -27,7 +27,7 @@ namespace EvteVia
 			Font font = new Font("Arial", 11.5f, FontStyle.Bold, GraphicsUnit.Pixel);
 			SizeF size = e.Graphics.MeasureString(Text, font);
 			gWidth = size.Width;
-			gHeight = e.Graphics.MeasureString(Text, font).Height;
+			gHeight = size.Height;
 			// Get the text width
 			nLen = Convert.ToInt32(gWidth);
 			// Prepare Text
